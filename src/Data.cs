@@ -33,8 +33,8 @@ public class Data : MonoBehaviour
     
     public void ClearAllData()
     {
-        // Every file the class writes except "/stat.pw", which is not in this list.
-        string[] paths = new string[7]{"/gdvs.pw", "/st.pw", "/ana.pw", "/ss.pw", "/str.pw", "/rwrc.pw", "/best.pw"};
+        // Every file the class writes.
+        string[] paths = new string[8]{"/gdvs.pw", "/st.pw", "/ana.pw", "/ss.pw", "/str.pw", "/rwrc.pw", "/best.pw", "/stat.pw"};
 
         foreach (string path in paths)
         {

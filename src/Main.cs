@@ -120,6 +120,7 @@ public class Main : MonoBehaviour
         //Set Star TEXT and call after Star changed
         star = data.GetStar(); //Geting Star every time start Game!
         ui.UpdateStar(star);
+        ui.ShowBest();
 
 		// The how-to-play panel opens for the first 20 sessions.
 		if (data.GetSessionsCount() <= 20)

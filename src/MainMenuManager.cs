@@ -48,6 +48,7 @@ public class MainMenuManager : MonoBehaviour
 			StartCoroutine(BestScoreFadeIn(1.75f));
 		}
 		StartCoroutine(ExpandButtonGroup(1.5f));
+		StartCoroutine(ShowGameYouMayLike(1f));
 
 		//Select all gems
 		for (int i = 0; i < gems.Length; i++)
