@@ -292,7 +292,7 @@ public static class Scenes
     static ButtonGroup Group(string name, Transform parent, params string[] buttons)
     {
         ButtonGroup group = Make<ButtonGroup>(name, parent);
-        group.autoCollapseDelay = 3;
+        group.autoCollapseDelay = 6;
         group.controlButton = Press(name + "Button", group.transform);
         group.controlButton.onClick.AddListener(() => group.Expand(true));
         group.controlButtonAnim = Anim(group.controlButton.gameObject, "Show");
