@@ -96,7 +96,8 @@ public static class Program
                 Console.WriteLine("Unknown command or bad cell: " + line.Trim() + "\n" + Help);
                 return true;
         }
-        Engine.Run(2);
+        // About two seconds, ending just before a two-second message bar goes.
+        Engine.Run(1.9f);
         return true;
     }
 

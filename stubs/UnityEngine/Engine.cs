@@ -164,6 +164,7 @@ namespace UnityEngine
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             foreach (Component c in go.components)
             {
+                if (c is MonoBehaviour) Send(c, "OnDestroy");
                 c.destroyed = true;
                 coroutines.RemoveAll(r => ReferenceEquals(r.owner, c));
                 invokes.RemoveAll(i => ReferenceEquals(i.target, c));

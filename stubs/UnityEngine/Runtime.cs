@@ -12,6 +12,8 @@ namespace UnityEngine
         public static float timeScale = 1f;
 
         public static float deltaTime { get; internal set; }
+
+        public static float time { get { return (float)Engine.clock; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
