@@ -165,9 +165,10 @@ public class Main : MonoBehaviour
 
     public static void GameOver()
     {
-        data.SaveOrSendAnalytics();
-
+        // ToGUI copies the score into the stats first, so the analytics carry this game's score.
         stat.ToGUI();
+
+        data.SaveOrSendAnalytics();
 
         //Update best: only save local no worry
         int best = data.GetBest();

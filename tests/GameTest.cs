@@ -63,6 +63,16 @@ public abstract class GameTest : IDisposable
         return Engine.log.Any(l => l.Contains(text));
     }
 
+    protected static string Line(string start)
+    {
+        return Program.Screen().Split('\n').First(l => l.StartsWith(start));
+    }
+
+    protected void Write(string file, string text)
+    {
+        File.WriteAllText(Path.Combine(dir, file), text);
+    }
+
     protected string Saved(string file)
     {
         string path = Path.Combine(dir, file);
