@@ -104,6 +104,8 @@ public class Main : MonoBehaviour
             input.Lock();
 
             Data.SavedGameData savedGame = data.LoadGame();
+            // Read once: Play Again after this game starts a new one, as the save is gone by then.
+            isLoadSavedGame = false;
             // Combo starts at 0, so Add passes the saved score through unchanged (s*(1+0)). It
             // also starts a combo of 1.
             score.Add(savedGame.score);

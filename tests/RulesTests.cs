@@ -98,6 +98,18 @@ public class RulesTests : GameTest
     }
 
     [Fact]
+    public void PlayAgainAfterAContinuedGameStartsANewGame()
+    {
+        Run("press Play", "press SaveAndQuit", "press Play", "press Continue", "wait 1");
+        Main.GameOver();
+
+        Run("press PlayAgain");
+
+        Assert.False(Logged("Exception"));
+        Assert.Equal(3, Main.lb.GetNotEmpty().Count);
+    }
+
+    [Fact]
     public void StatisticCountsMatchesFrom3AndRoundTripsThroughItsString()
     {
         Statistic stat = new GameObject("Statistic").AddComponent<Statistic>();
