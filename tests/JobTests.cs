@@ -137,7 +137,7 @@ public class JobTests : GameTest
     public void J8AFullBoardOfflineWithNoStarsEndsTheGame()
     {
         Write("str.pw", "0\n");
-        Run("net none", "press Play", "press SaveAndQuit", "press Play", "press New");
+        Run("net none", "press Play");
         Main.score.score = 5;
         Fill();
 
