@@ -102,17 +102,14 @@ public static class Program
     }
 
     // The editor's part: the file becomes the generator's normal map. The generator writes its
-    // sheets under its own file names into the current folder, here the save folder.
+    // sheets into the save folder.
     static void Distort(string file)
     {
         DistortionSheetGenerator generator = UnityEngine.Object.FindObjectOfType<DistortionSheetGenerator>();
         Texture2D map = new Texture2D(2, 2, TextureFormat.RGBA32, false);
         map.LoadImage(File.ReadAllBytes(file));
         generator.normalMap = map;
-        string folder = Directory.GetCurrentDirectory();
-        Directory.SetCurrentDirectory(Application.persistentDataPath);
         Engine.Validate(generator);
-        Directory.SetCurrentDirectory(folder);
         Console.WriteLine("Sheets written to " + Application.persistentDataPath);
     }
 

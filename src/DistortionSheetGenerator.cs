@@ -18,22 +18,22 @@ public class DistortionSheetGenerator : MonoBehaviour
     public void Generate()
     {
         // Each pass blends 20% further toward the flat normal (128,128,252), because the result is
-        // written back into normalMap. The 14 images therefore get steadily flatter.
+        // kept in pixels for the next pass; normalMap itself is left as it is. The 14 images
+        // therefore get steadily flatter.
+        // Needs a readable texture; GetPixels32 throws otherwise.
+        Color32[] pixels = normalMap.GetPixels32();
         for (int i = 1; i <= 14; i++)
         {
             Texture2D clonedMap = new Texture2D(normalMap.width, normalMap.height, TextureFormat.RGBA32, false);
 
             Color32 color = new Color32(128, 128, 252, 255);
 
-            Color32[] pixels = normalMap.GetPixels32();
-
-            // The indexing assumes a 512×512 texture; any other size indexes the wrong pixels or
-            // runs out of range.
-            for (int x = 0; x < 512; x++)
+            // Pixels run row by row, so a pixel's index is y * width + x, whatever the size.
+            for (int x = 0; x < normalMap.width; x++)
             {
-                for (int y = 0; y < 512; y++)
+                for (int y = 0; y < normalMap.height; y++)
                 {
-                    pixels[x * 512 + y] = Color.Lerp(pixels[x * 512 + y], color, 0.2f);
+                    pixels[y * normalMap.width + x] = Color.Lerp(pixels[y * normalMap.width + x], color, 0.2f);
                 }
             }
 
@@ -41,11 +41,8 @@ public class DistortionSheetGenerator : MonoBehaviour
             clonedMap.Apply();
 
             byte[] bytes = clonedMap.EncodeToPNG();
-            File.WriteAllBytes("C:\\Users\\Sample User\\Desktop\\New folder\\" + i + ".png", bytes);
-
-            // Needs a readable texture; GetPixels32 and SetPixels32 throw otherwise.
-            normalMap.SetPixels32(pixels);
-            normalMap.Apply();
+            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, i + ".png"), bytes);
+            DestroyImmediate(clonedMap);
         }
     }
 }

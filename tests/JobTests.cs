@@ -308,12 +308,20 @@ public class JobTests : GameTest
 
         Run("distort " + file);
 
-        Assert.Equal(14, Directory.GetFiles(dir, "*New folder*").Length);
+        Assert.Equal(14, Enumerable.Range(1, 14).Count(i => File.Exists(Path.Combine(dir, i + ".png"))));
         Assert.Equal(new byte[] { 26, 46 }, new[] { 1, 2 }.Select(i =>
         {
-            map.LoadImage(File.ReadAllBytes(Path.Combine(dir, "C:\\Users\\Sample User\\Desktop\\New folder\\" + i + ".png")));
+            map.LoadImage(File.ReadAllBytes(Path.Combine(dir, i + ".png")));
             return map.GetPixels32()[0].r;
         }));
+        // The normal map itself is left as it was, so another run gives the same sheets.
+        Assert.Equal(0, UnityEngine.Object.FindObjectOfType<DistortionSheetGenerator>().normalMap.GetPixels32()[0].r);
+
+        // Any size: every pixel of a 4×2 map is flattened.
+        File.WriteAllBytes(file, new Texture2D(4, 2, TextureFormat.RGBA32, false).EncodeToPNG());
+        Run("distort " + file);
+        map.LoadImage(File.ReadAllBytes(Path.Combine(dir, "1.png")));
+        Assert.Equal(Enumerable.Repeat((byte)26, 8), map.GetPixels32().Select(p => p.r));
     }
 
     [Fact]

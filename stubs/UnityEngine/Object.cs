@@ -57,6 +57,12 @@ namespace UnityEngine
             Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Engine.clock + t));
         }
 
+        // The scripts destroy only textures at once (in the editor), and a texture holds nothing more.
+        public static void DestroyImmediate(Object obj)
+        {
+            obj.destroyed = true;
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>().FirstOrDefault();
