@@ -96,7 +96,7 @@ public class UiManager : MonoBehaviour
         {
             HideButtons();
         }
-        else Main.input.Unlock();   // Tukhi show "How to play" -> Unlock()
+        else if (Main.input != null) Main.input.Unlock();   // Tukhi show "How to play" -> Unlock()
         panel[name].Show();
         if (name == "SaveMe")
         {

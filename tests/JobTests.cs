@@ -239,6 +239,11 @@ public class JobTests : GameTest
         Run("press HowToPlay");
         Assert.True(toggle.isChecked);
         Assert.Equal("Panels: HowToPlayInShort", Line("Panels"));
+        // Before Main has handed out its input, the panel opens all the same.
+        Run("press HowToPlay");
+        Main.input = null;
+        Run("press HowToPlay");
+        Assert.Equal("Panels: HowToPlayInShort", Line("Panels"));
     }
 
     [Fact]
