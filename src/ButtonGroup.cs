@@ -67,6 +67,8 @@ public class ButtonGroup : MonoBehaviour {
     //Collapse
     public void Collapse(bool showControlButton = true)
     {
+        // A collapse drops the pending auto-collapse, so it cannot fold a later expand early.
+        CancelAutoCollapse();
         StartCoroutine(_Collapse(showControlButton));
     }
 
