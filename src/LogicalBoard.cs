@@ -84,7 +84,7 @@ public class LogicalBoard : MonoBehaviour
 		return notEmpty;
 	}
 
-	public int GetTopMost() //Determind the moost appear Gem
+	public int GetMostFrequentColor() //Determind the moost appear Gem
 	{
 		// This array is indexed by the cell value, so every cell must hold 0 to 5 or this throws.
 		int[] numberOfColor = new int[6] { 0, 0, 0, 0, 0, 0 };
@@ -98,36 +98,36 @@ public class LogicalBoard : MonoBehaviour
 
 		// Starting at 1 leaves EMPTY out of the count. Ties keep the lower color because the test
 		// is strictly greater.
-		int topMost = 1;
+		int mostFrequent = 1;
 		for (int i = 2; i < 6; i++)
 		{
-			if (numberOfColor[i] > numberOfColor[topMost])
+			if (numberOfColor[i] > numberOfColor[mostFrequent])
 			{
-				topMost = i;
+				mostFrequent = i;
 			}
 		}
 
-		return topMost;
+		return mostFrequent;
 	}
 
 	public void SaveMe()
 	{
-		int topMost = GetTopMost();
+		int mostFrequent = GetMostFrequentColor();
 
 		int rd; //Random number
 		do
 		{
 			// Range(1, 6) gives 1 to 5 because the int upper bound is exclusive. The loop retries
-			// until rd differs from topMost, so two distinct colors are cleared.
+			// until rd differs from mostFrequent, so two distinct colors are cleared.
 			rd = Random.Range(1, 6);
 		}
-		while (rd == topMost);
+		while (rd == mostFrequent);
 
 		for (int i = 0; i < 7; i++)
 		{
 			for (int j = 0; j < 7; j++)
 			{
-				if (matrix[i, j] == topMost || matrix[i, j] == rd)
+				if (matrix[i, j] == mostFrequent || matrix[i, j] == rd)
 				{
 					Collect(i, j);
 				}
@@ -168,15 +168,15 @@ public class LogicalBoard : MonoBehaviour
 		// Anything else gives EMPTY.
 		switch (color)
 		{
-			case 1:
+			case METAL:
 				return WATER;
-			case 2:
+			case WOOD:
 				return FIRE;
-			case 3:
+			case WATER:
 				return WOOD;
-			case 4:
+			case FIRE:
 				return EARTH;
-			case 5:
+			case EARTH:
 				return METAL;
 			default:
 				return EMPTY;
@@ -191,15 +191,15 @@ public class LogicalBoard : MonoBehaviour
 	{
 		switch (color)
 		{
-			case 1:
+			case METAL:
 				return WOOD;
-			case 2:
+			case WOOD:
 				return EARTH;
-			case 3:
+			case WATER:
 				return FIRE;
-			case 4:
+			case FIRE:
 				return METAL;
-			case 5:
+			case EARTH:
 				return WATER;
 			default:
 				return EMPTY;

@@ -72,7 +72,7 @@ public class RulesTests : GameTest
         Run("net none", "press Play");
         Fill();
         Main.spawner.Spawn();
-        int top = Main.lb.GetTopMost();
+        int top = Main.lb.GetMostFrequentColor();
 
         Run("press UseStar");
 
