@@ -68,7 +68,7 @@ public class UiManager : MonoBehaviour
     public void ShowPraiseText(string content)
     {
         // Instantiate Effect
-        Instantiate(praiseTextEffect.gameObject, new Vector3(3f, 3f), Quaternion.identity);
+        Instantiate(praiseTextEffect, new Vector3(3f, 3f), Quaternion.identity);
         // Instantiate Text
         GameObject textGO = Instantiate(praiseText.gameObject, new Vector3(0, -120), Quaternion.identity);
         textGO.GetComponent<Text>().text = content;

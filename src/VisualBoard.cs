@@ -55,12 +55,12 @@ public class VisualBoard : MonoBehaviour {
 		StartCoroutine(g.Move(e.path));
         
         // Tạm lưu lại vị trí đầu và cuối của đường đi gem
-        var distance = new Vector2(e.path[0].x, e.path[0].y);
-        var destination = new Vector2(e.path[e.path.Count - 1].x, e.path[e.path.Count - 1].y);
+        var start = e.path[0];
+        var destination = e.path[e.path.Count - 1];
 		// The grid is updated at once while Move animates over later frames, so GetGem already
 		// reports the destination. Copy before clearing the source cell.
-		gem[(int)destination.x, (int)destination.y] = gem [(int)distance.x, (int)distance.y];
-		gem[(int)distance.x, (int)distance.y] = null;
+		gem[(int)destination.x, (int)destination.y] = gem [(int)start.x, (int)start.y];
+		gem[(int)start.x, (int)start.y] = null;
 		g.x = (int)destination.x;
 		g.y = (int)destination.y;
 	}
@@ -70,8 +70,7 @@ public class VisualBoard : MonoBehaviour {
 	{
         // Spawn colours are 1-based: colour 1 picks gemPrefabs[0] and spawnEffect[0].
         var k = e.color - 1;
-		var v2 = new Vector2(e.x, e.y);
-        var g = (GameObject)Instantiate(gemPrefabs[k], (Vector3)v2, Quaternion.identity);
+        var g = Instantiate(gemPrefabs[k], new Vector3(e.x, e.y), Quaternion.identity);
 
         // Liên kết nội dung với field trực quan
         Gem gp = g.GetComponent<Gem>();
@@ -83,7 +82,7 @@ public class VisualBoard : MonoBehaviour {
         // Good level skips the spawn effect.
         if (Setting.graphicLevel != Setting.GraphicLevel.Good)
         {
-            Instantiate(spawnEffect[k].gameObject, new Vector3(e.x, e.y), Quaternion.identity);   // Spawn effect
+            Instantiate(spawnEffect[k], new Vector3(e.x, e.y), Quaternion.identity);   // Spawn effect
         }
     }
 
@@ -93,8 +92,7 @@ public class VisualBoard : MonoBehaviour {
 		Gem g = GetGem (e.x, e.y);
         // The current combo is passed in so the blast sound can vary with it.
         Main.audioManager.PlayGemBlastSound(Main.score.combo);
-		g
-            .transform.Find("Mesh").gameObject.SetActive(false);
+		g.transform.Find("Mesh").gameObject.SetActive(false);
 		// gem[x, y] still points at this dying gem until a move or spawn overwrites the cell.
 		Destroy(g.gameObject, 2.1f);
         // Deactive Mesh object rather than destroy Gem object immediately in current frame. Because Debris offect relavies on the object's initital position (lag the position)
@@ -117,7 +115,7 @@ public class VisualBoard : MonoBehaviour {
 	
     public void InstantiateDistortionEffect(int x, int y)
     {
-        Instantiate(distortionEffect.gameObject, new Vector3(x, y), Quaternion.identity);
+        Instantiate(distortionEffect, new Vector3(x, y), Quaternion.identity);
     }
 
     public void InstantiateScoreText(int x, int y, int score)
@@ -125,21 +123,21 @@ public class VisualBoard : MonoBehaviour {
         // World cell to screen pixels. worldPositionStays is false, so those pixels become the
         // local position under scoreCanvas.
         var pos = (Vector2)Main.orthoCam.WorldToScreenPoint(new Vector3(x, y));
-        var textGO = (GameObject)Instantiate(scoreText.gameObject, pos, Quaternion.identity);
+        var textGO = Instantiate(scoreText, pos, Quaternion.identity);
         textGO.GetComponent<Text>().text = score.ToString();
         textGO.transform.SetParent(Main.scoreCanvas.transform, false);
     }
 
     public void InstantiateDebris(int x, int y, int desX, int desY)
     {
-        var t = (GameObject)Instantiate(debris.gameObject, new Vector3(x, y), Quaternion.identity);
+        var debrisGO = Instantiate(debris, new Vector3(x, y), Quaternion.identity);
         // The debris needs its target cell after it is created.
-        t.GetComponent<PowerUp5Debris>().SetDes(desX, desY);
+        debrisGO.GetComponent<PowerUp5Debris>().SetDes(desX, desY);
     }
 
     public void InstantiateSphere(int x, int y)
     {
-        Instantiate(sphere.gameObject, new Vector3(x, y), Quaternion.identity);
+        Instantiate(sphere, new Vector3(x, y), Quaternion.identity);
     }
     public void DestroyGem()
     {
