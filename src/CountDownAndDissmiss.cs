@@ -12,7 +12,7 @@ public class CountDownAndDissmiss : MonoBehaviour
 
     public Animator timeAnim;
 
-    Coroutine r;
+    Coroutine countDown;
 
     // Use this for initialization
     public void Awake()
@@ -22,7 +22,7 @@ public class CountDownAndDissmiss : MonoBehaviour
 
     public void Run()
     {
-        r = StartCoroutine(CountDown());
+        countDown = StartCoroutine(CountDown());
     }
 
     public IEnumerator CountDown()
@@ -53,6 +53,6 @@ public class CountDownAndDissmiss : MonoBehaviour
     public void Stop()
     {
         // Stops only the coroutine started by the latest Run.
-        StopCoroutine(r);
+        StopCoroutine(countDown);
     }
 }

@@ -20,7 +20,7 @@ public class GemSpawner : MonoBehaviour
         // At most 3 gems per turn, and fewer when fewer cells are empty.
         if (count > 3) count = 3;
 
-        bool flag = false;
+        bool collected = false;
 
         for (int i = 0; i < count; i++)
         {
@@ -37,11 +37,11 @@ public class GemSpawner : MonoBehaviour
 
             // Each new gem can complete a line at once; any such line counts as scoring for this
             // turn.
-            flag |= Main.lb.CollectAllPossible((int)spawnPos.x, (int)spawnPos.y);
+            collected |= Main.lb.CollectAllPossible((int)spawnPos.x, (int)spawnPos.y);
         }
 
         // The combo resets and game over is checked only when no spawned gem scored.
-        if (!flag)
+        if (!collected)
         {
             Main.score.ResetCombo();
 

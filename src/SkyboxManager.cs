@@ -6,9 +6,9 @@ public class SkyboxManager : MonoBehaviour
     public Material nightSky;
     public void Awake()
     {
-        var hour = System.DateTime.Now;
+        var now = System.DateTime.Now;
         // Checked once, in Awake. Local hours 6 through 17 count as day, the rest as night.
-        var isDay = (hour.Hour >= 6 && hour.Hour < 18);
+        var isDay = (now.Hour >= 6 && now.Hour < 18);
 
         if (isDay)
             RenderSettings.skybox = daySky;

@@ -4,16 +4,16 @@ using UnityEngine.UI;
 
 public class Test : MonoBehaviour
 {
-    Text t;
+    Text text;
     public void Start()
     {
-        t = GetComponent<Text>();
+        text = GetComponent<Text>();
     }
     public void Instan()
     {
-        // The integer upper bound is exclusive, so this spawns 1 to 15 gems.
-        int c = Random.Range(1, 16);
-        for (int i = 0; i < c; i++)
+        // The integer upper bound is exclusive, so this spawns 1 to 15 rounds of gems.
+        int rounds = Random.Range(1, 16);
+        for (int i = 0; i < rounds; i++)
         {
             Main.spawner.Spawn();
         }
@@ -32,13 +32,13 @@ public class Test : MonoBehaviour
     public void Update()
     {
         // Without a Text component on this object, Update does nothing.
-        if(t)
+        if(text)
         {
             if(Main.ads.RewardedAdsReady())
             {
-                t.text = "Ads ready!";
+                text.text = "Ads ready!";
             }
-            else t.text = "Ads NOT ready!";
+            else text.text = "Ads NOT ready!";
         }
     }
 }
