@@ -148,10 +148,10 @@ public class Data : MonoBehaviour
             using (StreamReader sr = new StreamReader(path))
             {
                 //Music
-                data.playMusic = (int.Parse(sr.ReadLine()) == 1) ? true : false;
+                data.playMusic = int.Parse(sr.ReadLine()) == 1;
 
                 //Sound
-                data.playSound = (int.Parse(sr.ReadLine()) == 1) ? true : false;
+                data.playSound = int.Parse(sr.ReadLine()) == 1;
 
                 //Graphic level
                 int gl = int.Parse(sr.ReadLine());

@@ -29,17 +29,16 @@ public class PowerUp6Sphere : MonoBehaviour {
 			yield return new WaitForSeconds(expandInterval);
 			Debug.DrawRay(transform.position, Vector3.up * (initRadius + i), Color.red);
 
-			RaycastHit[] hit = Physics.SphereCastAll (transform.position, initRadius + i, Vector3.forward, 10f, LayerMask.GetMask("Cell"));
+			RaycastHit[] hits = Physics.SphereCastAll (transform.position, initRadius + i, Vector3.forward, 10f, LayerMask.GetMask("Cell"));
 
-			for (int j = 0; j < hit.Length; j++)
+			for (int j = 0; j < hits.Length; j++)
 			{
-				Cell c = hit[j].transform.GetComponent<Cell>();
+				Cell c = hits[j].transform.GetComponent<Cell>();
 				if (c != null)
 				{
-					bool isCollect = Main.lb.Collect(c.x, c.y);
 					// Only cells that held a gem shake the camera and score. Lowering combo before
 					// Add leaves it unchanged overall, since Add raises it again.
-					if (isCollect)
+					if (Main.lb.Collect(c.x, c.y))
 					{
 						Main.cameraAnim.SetTrigger("Shake");
 						Main.score.combo--;

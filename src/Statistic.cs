@@ -76,13 +76,12 @@ public class Statistic : MonoBehaviour
         {
             return;
         }
-        char[] cs = {' '};
-        var a = s.Split(cs);
-        totalScore = int.Parse(a[0]);
-        match3 = int.Parse(a[1]);
-        match4 = int.Parse(a[2]);
-        match5 = int.Parse(a[3]);
-        match6 = int.Parse(a[4]);
-        highestCombo = int.Parse(a[5]);
+        var fields = s.Split(' ');
+        totalScore = int.Parse(fields[0]);
+        match3 = int.Parse(fields[1]);
+        match4 = int.Parse(fields[2]);
+        match5 = int.Parse(fields[3]);
+        match6 = int.Parse(fields[4]);
+        highestCombo = int.Parse(fields[5]);
     }
 }
