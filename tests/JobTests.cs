@@ -7,11 +7,11 @@ using UnityEngine.UI;
 using Xunit;
 using static LogicalBoard;
 
-/// <summary>One test a job of DESIGN.md, through the example's scenes.</summary>
+/// <summary>One test a job, through the example's scenes.</summary>
 public class JobTests : GameTest
 {
     [Fact]
-    public void J1MenuStartAppliesSettingsSendsStoredAnalyticsAndTranslates()
+    public void MenuStartAppliesSettingsSendsStoredAnalyticsAndTranslates()
     {
         Write("st.pw", "0\n1\n1\n");
         Write("ana.pw", "5 1 0 0 0 2\n");
@@ -31,7 +31,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J2PlayStartsANewGameOrOffersTheSavedOne()
+    public void PlayStartsANewGameOrOffersTheSavedOne()
     {
         Run("press Play");
         Assert.True(Logged("[ad] interstitial shown"));
@@ -46,14 +46,14 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J3BackInTheMenuQuits()
+    public void BackInTheMenuQuits()
     {
         Run("back");
         Assert.True(Engine.quit);
     }
 
     [Fact]
-    public void J4NewGameCountsTheSessionLoadsStatsAndSettingsAndSpawnsThree()
+    public void NewGameCountsTheSessionLoadsStatsAndSettingsAndSpawnsThree()
     {
         Write("stat.pw", "10 1 2 3 4 5\n");
         Write("st.pw", "1\n1\n0\n");
@@ -71,7 +71,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J5AGemWalksRoundAWallToTheTappedCellAndThreeGemsSpawn()
+    public void AGemWalksRoundAWallToTheTappedCellAndThreeGemsSpawn()
     {
         PlayOnEmptyBoard();
         Lay(METAL, 0, 0);
@@ -87,7 +87,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J6AMoveThatMakesALineScoresAndSpawnsNothing()
+    public void AMoveThatMakesALineScoresAndSpawnsNothing()
     {
         PlayOnEmptyBoard();
         Lay(METAL, 0, 3);
@@ -103,7 +103,7 @@ public class JobTests : GameTest
 
     // Wood at (3,3) is an "other" of metal above and below it: five gems are collected.
     [Fact]
-    public void J7FiveCollectedSendDebrisToFiveOtherGems()
+    public void FiveCollectedSendDebrisToFiveOtherGems()
     {
         PlayOnEmptyBoard();
         Lay(METAL, 3, 4, 3, 2);
@@ -118,7 +118,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J7SixOrMoreCollectedSendTheSphereThroughEveryGem()
+    public void SixOrMoreCollectedSendTheSphereThroughEveryGem()
     {
         PlayOnEmptyBoard();
         Lay(METAL, 3, 4, 3, 2, 4, 3);
@@ -134,7 +134,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J8AFullBoardOfflineWithNoStarsEndsTheGame()
+    public void AFullBoardOfflineWithNoStarsEndsTheGame()
     {
         Write("str.pw", "0\n");
         Run("net none", "press Play");
@@ -154,7 +154,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J9TheRewardedVideoClearsTwoColoursAndUsesARescue()
+    public void TheRewardedVideoClearsTwoColoursAndUsesARescue()
     {
         Run("press Play");
         Fill();
@@ -171,7 +171,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10SaveAndQuitThenContinueBringsTheGameBack()
+    public void SaveAndQuitThenContinueBringsTheGameBack()
     {
         Run("press Play");
         Main.score.score = 12;
@@ -191,7 +191,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11SettingsApplyAndSurviveARestart()
+    public void SettingsApplyAndSurviveARestart()
     {
         Run("press Play", "press SettingsButton", "press Music", "press Sound", "press Good");
 
@@ -212,7 +212,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12BackInTheGameAsksToSaveAndQuit()
+    public void BackInTheGameAsksToSaveAndQuit()
     {
         Run("press Play", "back");
         Assert.Contains("QuitConfirm", Line("Panels"));
@@ -226,7 +226,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13TheHowToPlayToggleHidesAndShowsThePanel()
+    public void TheHowToPlayToggleHidesAndShowsThePanel()
     {
         Run("press Play");
         CustomToggle toggle = GameObject.Find("HowToPlay").GetComponent<CustomToggle>();
@@ -247,7 +247,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14TheButtonGroupCollapsesByItselfAndExpandsAgain()
+    public void TheButtonGroupCollapsesByItselfAndExpandsAgain()
     {
         Assert.Contains("OptionsButton, ClearData", Line("Buttons"));
 
@@ -259,7 +259,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16SkyCameraRecIconEffectsAndGameOverButtons()
+    public void SkyCameraRecIconEffectsAndGameOverButtons()
     {
         Assert.Equal(DateTime.Now.Hour >= 6 && DateTime.Now.Hour < 18 ? "DaySky" : "NightSky", RenderSettings.skybox.name);
         Transform camera = GameObject.Find("MainCamera").transform;
@@ -288,7 +288,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17DebugHelpersClearSpawnLayAPatternAndShowAdReadiness()
+    public void DebugHelpersClearSpawnLayAPatternAndShowAdReadiness()
     {
         Run("press Play", "press TestClear");
         Assert.Empty(Main.lb.GetNotEmpty());
@@ -305,7 +305,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18TheDistortionSheetGeneratorWrites14SheetsEachFlatter()
+    public void TheDistortionSheetGeneratorWrites14SheetsEachFlatter()
     {
         Texture2D map = new Texture2D(512, 512, TextureFormat.RGBA32, false);
         string file = Path.Combine(dir, "normal.png");
@@ -330,7 +330,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J19TheGameYouMayLikeBarShowsOnceTheAdIsReadyFor20Seconds()
+    public void TheGameYouMayLikeBarShowsOnceTheAdIsReadyFor20Seconds()
     {
         Assert.Contains("GameYouMayLikeText", Line("Texts"));
 
@@ -343,7 +343,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J20ClearAllDataDeletesEveryFileThatDataWrites()
+    public void ClearAllDataDeletesEveryFileThatDataWrites()
     {
         string[] files = { "gdvs.pw", "st.pw", "ana.pw", "ss.pw", "str.pw", "rwrc.pw", "best.pw", "stat.pw" };
         foreach (string file in files) Write(file, "1\n");
