@@ -34,11 +34,11 @@ public abstract class GameTest : IDisposable
         foreach (string command in commands) Program.Execute(command);
     }
 
-    /// <summary>Play from the menu, then empty the board.</summary>
+    /// <summary>Play from the menu, then empty the board with the scene's own debug helper.</summary>
     protected static void PlayOnEmptyBoard()
     {
         Run("press Play");
-        for (int i = 0; i < 49; i++) Main.lb.Collect(i / 7, i % 7);
+        UnityEngine.Object.FindObjectOfType<Test>().Destr();
         Engine.Run(0.1f);
     }
 
