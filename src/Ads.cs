@@ -46,7 +46,7 @@ public class Ads : MonoBehaviour
     public void ShowInterstitial()
     {
         // An interstitial shows once, so the next one is requested straight away.
-        if (interstitial != null && interstitial.IsLoaded())
+        if (DefaultAdsReady())
         {
             interstitial.Show();
             RequestInterstitial();
